@@ -84,7 +84,7 @@ public class Row : MonoBehaviour
         bool flag = false;
         foreach (var rowObject in rowObjects)
         {
-            if (rowObject.objectType == RowObject.ObjectType.brick)
+            if (rowObject.objectType == RowObject.ObjectType.BRICK)
             {
                 flag = true;
             }

@@ -31,7 +31,7 @@ public class VerticalBonus : MonoBehaviour
         // must share column positions.
         foreach (var row in RowsManager.instance.rows)
         foreach (var rowObject in row.rowObjects)
-            if (rowObject.objectType == RowObject.Type.BRICK)
+            if (rowObject.objectType == RowObject.ObjectType.BRICK)
                 if (rowObject.transform.position.x == transform.position.x)
                     rowObject.brickComponent.TakeDamage();
     }
