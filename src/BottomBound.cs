@@ -19,7 +19,7 @@ public class BottomBound : MonoBehaviour
     {
         // A new volley is being fired: no ball of it is back yet. Balls only set the flag once
         // shooting is over, so clearing it while shooting loses nothing.
-        if (ShootHandler.instance != null && ShootHandler.instance.isShooting)
+        if (ShootHandler.instance.isShooting)
         {
             firstBallReturnedToPointer = false;
         }

@@ -22,26 +22,10 @@ public class Characters_cls : MonoBehaviour
     void Start()
     {
         // Start runs after every Awake, so ThemeManager and NGUI_Manager are ready.
-        if (char_Element == null || char_Element.Length == 0)
-        {
-            return;
-        }
-
-        // A saved choice outside the list falls back to the first cat.
-        if (ScurrentSelected < 0 || ScurrentSelected >= char_Element.Length)
-        {
-            ScurrentSelected = 0;
-        }
-
         catElement e = char_Element[ScurrentSelected];
 
         ThemeManager._instance.ChangeCat(e.BackgroundIndex, e.CatIndex);
         ThemeManager._instance.ChangeTheme(e.BackgroundIndex);
-    }
-
-    public static void Write_Character_Data()
-    {
-        PlayerPrefs.SetInt("ScurrentSelected", ScurrentSelected);
     }
 
     public static void Read_Character_Data()

@@ -81,18 +81,12 @@ public class NGUI_Manager : MonoBehaviour
 
     public void ScoreUpdate(int score)
     {
-        if (scoreLabel != null)
-        {
-            scoreLabel.text = score.ToString();
-        }
+        scoreLabel.text = score.ToString();
     }
 
     public void CoinUpdate()
     {
-        if (coinLabel != null)
-        {
-            coinLabel.text = GameData.coinCount.ToString();
-        }
+        coinLabel.text = GameData.coinCount.ToString();
     }
 
     /// <summary>

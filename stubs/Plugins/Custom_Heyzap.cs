@@ -56,12 +56,6 @@ public class Custom_Heyzap : MonoBehaviour
 
     public void ShowHeyZapRewarededVideoAd_Continue()
     {
-        if (!isRewardedVideoReady)
-        {
-            ContinueManager._instance.UnSuccessfull_video();
-            return;
-        }
-
         isRewardedVideoReady = false;
         ContinueManager._instance.Sucessfull_video();
     }

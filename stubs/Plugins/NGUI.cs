@@ -17,28 +17,19 @@ public class EventDelegate
     public MonoBehaviour target;
     public string methodName;
 
-    public EventDelegate()
-    {
-    }
-
     public EventDelegate(MonoBehaviour target, string methodName)
     {
         this.target = target;
         this.methodName = methodName;
     }
 
-    public bool isValid
-    {
-        get { return target != null && !string.IsNullOrEmpty(methodName); }
-    }
-
     /// <summary>
-    /// Calls the named method, whatever its access, with no arguments. A destroyed or missing
-    /// target does nothing.
+    /// Calls the named method, whatever its access, with no arguments; a destroyed target does
+    /// nothing.
     /// </summary>
-    public bool Execute()
+    public void Execute()
     {
-        if (!isValid) return false;
+        if (target == null) return;
 
         MethodInfo method = null;
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
@@ -48,12 +39,6 @@ public class EventDelegate
             method = type.GetMethod(methodName, flags, null, System.Type.EmptyTypes, null);
         }
 
-        if (method == null)
-        {
-            Debug.LogError("EventDelegate: " + target.GetType().Name + " has no method " + methodName + "()");
-            return false;
-        }
-
         try
         {
             method.Invoke(target, null);
@@ -61,26 +46,17 @@ public class EventDelegate
         catch (TargetInvocationException e)
         {
             // Let the caller see the handler's own exception, as a direct call would.
-            ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw();
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
-        return true;
     }
 
     public static void Execute(List<EventDelegate> list)
     {
-        if (list == null) return;
-
         // By index: a callback may add to the list while it runs.
         for (int i = 0; i < list.Count; i++)
         {
-            EventDelegate del = list[i];
-            if (del != null) del.Execute();
+            list[i].Execute();
         }
-    }
-
-    public override string ToString()
-    {
-        return (target != null ? target.GetType().Name : "null") + "." + methodName;
     }
 }
 
@@ -90,8 +66,6 @@ public class EventDelegate
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public static UITweener current;
-
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
@@ -131,15 +105,7 @@ public abstract class UITweener : MonoBehaviour
     public void ResetToBeginning()
     {
         tweenFactor = playDirection < 0f ? 1f : 0f;
-        Sample(tweenFactor, false);
-    }
-
-    /// <summary>
-    /// Direction reversed, without restarting.
-    /// </summary>
-    public void Toggle()
-    {
-        Play(playDirection < 0f);
+        OnUpdate(tweenFactor);
     }
 
     protected virtual void Update()
@@ -159,28 +125,13 @@ public abstract class UITweener : MonoBehaviour
             finished = true;
         }
 
-        Sample(tweenFactor, finished);
+        OnUpdate(tweenFactor);
 
         if (finished)
         {
             enabled = false;
-
-            UITweener before = current;
-            current = this;
-            try
-            {
-                EventDelegate.Execute(onFinished);
-            }
-            finally
-            {
-                current = before;
-            }
+            EventDelegate.Execute(onFinished);
         }
-    }
-
-    public void Sample(float factor, bool isFinished)
-    {
-        OnUpdate(Mathf.Clamp01(factor));
     }
 
     protected abstract void OnUpdate(float factor);
@@ -194,15 +145,9 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
     protected override void OnUpdate(float factor)
     {
-        value = from * (1f - factor) + to * factor;
+        transform.localScale = from * (1f - factor) + to * factor;
     }
 }
 
@@ -214,15 +159,9 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value
-    {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
-    }
-
     protected override void OnUpdate(float factor)
     {
-        value = from * (1f - factor) + to * factor;
+        transform.localPosition = from * (1f - factor) + to * factor;
     }
 }
 
@@ -277,17 +216,10 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     public int width = 100;
     public int height = 100;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { Color c = color; c.a = value; color = c; }
-    }
 }
 
 public class UISprite : UIWidget
 {
-    public string spriteName;
 }
 
 public class UILabel : UIWidget
@@ -306,37 +238,18 @@ public class UITexture : UIWidget
 /// </summary>
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     public void OnClick()
     {
-        if (!enabled) return;
-
-        UIButton before = current;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(onClick);
-        }
-        finally
-        {
-            current = before;
-        }
+        EventDelegate.Execute(onClick);
     }
 }
 
 public static class NGUITools
 {
-    /// <summary>
-    /// Shows or hides the object itself; a missing object is ignored.
-    /// </summary>
     public static void SetActiveSelf(GameObject go, bool state)
     {
-        if (go != null && go.activeSelf != state)
-        {
-            go.SetActive(state);
-        }
+        go.SetActive(state);
     }
 }

@@ -12,45 +12,28 @@ public class iTween : MonoBehaviour
     private Vector3 originalPosition;
     private Vector3 amount;
     private float time;
-    private float elapsed;
-    private bool done;
 
     public static void ShakePosition(GameObject target, Vector3 amount, float time)
     {
-        if (target == null) return;
-
-        // A second shake on an object already shaking restarts it around the same rest position,
-        // so the object still ends where it started.
-        iTween shake = target.GetComponent<iTween>();
-        if (shake == null || shake.done)
-        {
-            shake = target.AddComponent<iTween>();
-            shake.originalPosition = target.transform.localPosition;
-        }
-
+        iTween shake = target.AddComponent<iTween>();
+        shake.originalPosition = target.transform.localPosition;
         shake.amount = amount;
         shake.time = time;
-        shake.elapsed = 0f;
-        shake.done = false;
     }
 
     void Update()
     {
-        if (done) return;
-
-        elapsed += Time.deltaTime;
-
-        if (elapsed >= time)
+        time -= Time.deltaTime;
+        if (time <= 0f)
         {
             transform.localPosition = originalPosition;
-            done = true;
             Destroy(this);
             return;
         }
 
         transform.localPosition = originalPosition + new Vector3(
-            UnityEngine.Random.Range(-amount.x, amount.x),
-            UnityEngine.Random.Range(-amount.y, amount.y),
-            UnityEngine.Random.Range(-amount.z, amount.z));
+            Random.Range(-amount.x, amount.x),
+            Random.Range(-amount.y, amount.y),
+            Random.Range(-amount.z, amount.z));
     }
 }

@@ -464,8 +464,10 @@ namespace UnityEngine
             }
             if (value.GetType().IsSerializable && !(value is Delegate))
             {
-                copy = Activator.CreateInstance(value.GetType(), true);
-                CopyFields(value, copy, value.GetType(), map);
+                Type t = value.GetType();
+                copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                CopyFields(value, copy, t, map);
                 return true;
             }
             return false;
