@@ -258,7 +258,7 @@ public static class Scene
         Sprite(arrow, "arrow", 0.2f, 0.6f);
         arrow.AddComponent<Arrow>().ts = Tween<TweenScale>(arrow, 0.15f);
         GameObject helpLine = Make("HelpLine", pointerObject.transform);
-        Sprite(Make("line", helpLine.transform, 0, 2.5f), "help_line", 0.05f, 3.5f);
+        Sprite(Make("line", helpLine.transform, 0, 2.5f), "help_line", 0.25f, 3.5f);
         helpLine.AddComponent<HelpLine>();
 
         GameObject mainBall = Make("MainBall", pointerObject.transform);

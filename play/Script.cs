@@ -73,17 +73,24 @@ public static class Script
         int Row(float y) { return (int)Math.Floor((center.y + halfHeight - y) / cellHeight); }
         void Put(int r, int c, char ch) { if (r >= 0 && r < Rows && c >= 0 && c < Columns) grid[r, c] = ch; }
 
+        // A sprite covers the cells whose centres lie inside it, turned as its transform is; a
+        // sprite smaller than a cell marks the cell it stands in.
         foreach (var sr in Object.FindObjectsOfType<SpriteRenderer>().OrderBy(s => s.sortingOrder))
         {
-            Bounds b = sr.bounds;
-            if (!sr.enabled || sr.sprite == null || b.size.x == 0 || b.size.y == 0) continue;
+            if (!sr.enabled || sr.sprite == null || sr.bounds.size.x == 0 || sr.bounds.size.y == 0) continue;
             char ch = sr.gameObject.name[0];
-            int c0 = Column(b.min.x + cellWidth / 2), c1 = Column(b.max.x - cellWidth / 2);
-            int r0 = Row(b.max.y - cellHeight / 2), r1 = Row(b.min.y + cellHeight / 2);
-            if (c1 < c0) c0 = c1 = Column(b.center.x);
-            if (r1 < r0) r0 = r1 = Row(b.center.y);
-            for (int r = r0; r <= r1; r++)
-                for (int c = c0; c <= c1; c++) Put(r, c, ch);
+            Vector3 half = sr.sprite.bounds.extents;
+            bool any = false;
+            for (int r = 0; r < Rows; r++)
+                for (int c = 0; c < Columns; c++)
+                {
+                    var cell = new Vector3(center.x - halfWidth + (c + 0.5f) * cellWidth, center.y + halfHeight - (r + 0.5f) * cellHeight, 0);
+                    Vector3 local = sr.transform.InverseTransformPoint(cell);
+                    if (Math.Abs(local.x) > half.x || Math.Abs(local.y) > half.y) continue;
+                    grid[r, c] = ch;
+                    any = true;
+                }
+            if (!any) Put(Row(sr.transform.position.y), Column(sr.transform.position.x), ch);
         }
         foreach (var text in Object.FindObjectsOfType<TextMesh>())
         {

@@ -121,6 +121,8 @@ namespace UnityEngine
                 if (inv.time > Time.time + 1e-5f || !invokes.Remove(inv) || inv.owner.destroyed) continue;
                 Guard(() => FindMethod(inv.owner.GetType(), inv.methodName, 0).Invoke(inv.owner, null));
             }
+            // As in Unity, objects destroyed during the frame are gone before its end.
+            ProcessDestroys();
             ResumeCoroutines(c => c.waitingFor is WaitForEndOfFrame);
             ProcessDestroys();
             Input.EndFrame();
