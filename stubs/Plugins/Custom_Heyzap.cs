@@ -24,18 +24,6 @@ public class Custom_Heyzap : MonoBehaviour
     /// </summary>
     private bool isRewardedVideoReady;
 
-    void Awake()
-    {
-        if (m_instance == null)
-        {
-            m_instance = this;
-        }
-        else if (m_instance != this)
-        {
-            Destroy(gameObject);
-        }
-    }
-
     /// <summary>
     /// The banner "loads" at once, so the game makes room for it now.
     /// </summary>

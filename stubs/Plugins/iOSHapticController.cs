@@ -18,18 +18,6 @@ public class iOSHapticController : MonoBehaviour
         }
     }
 
-    void Awake()
-    {
-        if (m_instance == null)
-        {
-            m_instance = this;
-        }
-        else if (m_instance != this)
-        {
-            Destroy(gameObject);
-        }
-    }
-
     public void TriggerImpactLight()
     {
         System.Console.WriteLine("haptic: light impact");
