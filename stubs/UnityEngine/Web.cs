@@ -1,9 +1,11 @@
 // Stand-in for Unity's WWW download (http and https through HttpClient, which honours
-// http_proxy, and file:// paths) and for the phone's Java bridge, which answers the
-// package-manager calls from a list of installed package names, empty unless a caller sets it.
+// http_proxy as set when the download starts, and file:// paths; a yield on it ends when the
+// download does, so a run stays repeatable on game time) and for the phone's Java bridge, which
+// answers the package-manager calls from a list of installed package names, empty unless set.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -11,7 +13,6 @@ namespace UnityEngine
 {
     public class WWW : CustomYieldInstruction
     {
-        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task<byte[]> download;
 
         public string url { get; private set; }
@@ -21,11 +22,18 @@ namespace UnityEngine
             this.url = url;
             download = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)
                 ? File.ReadAllBytesAsync(new Uri(url).LocalPath)
-                : client.GetByteArrayAsync(url);
+                : Client().GetByteArrayAsync(url);
+        }
+
+        private static HttpClient Client()
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy == null ? null : new WebProxy(proxy) };
+            return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
         }
 
         public bool isDone { get { return download.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        public override bool keepWaiting { get { return !((IAsyncResult)download).AsyncWaitHandle.WaitOne(); } }
 
         public string error
         {
