@@ -148,7 +148,7 @@ public static class Scene
         gameBounds.bottomBound = Wall("WallBottom", 0, -4.2f, 6, 0.4f);
         gameBounds.bottomBound.AddComponent<BottomBound>();
 
-        GameObject overBound = Make("GameOverBound", null, 0, -3.5f);
+        GameObject overBound = Make("GameOverBound", boundsObject.transform, 0, -3.5f);
         Box(overBound, 5.4f, 1, true);
         overBound.AddComponent<Rigidbody2D>().isKinematic = true;
         overBound.AddComponent<GameOverBound>();

@@ -40,7 +40,7 @@ public class HorizontalBonus : MonoBehaviour
     private void DamageAllBricksInRow()
     {
        Row parent = GetComponentInParent<Row>();
-       foreach (RowObject rO in parent.rowObjects)
+       foreach (RowObject rO in parent.rowObjects.ToArray())
        {
            if (rO.objectType == RowObject.ObjectType.BRICK)
            {

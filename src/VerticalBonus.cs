@@ -30,7 +30,7 @@ public class VerticalBonus : MonoBehaviour
         // Hits every brick in this bonus's column, matched by exact float x, so bricks and bonus
         // must share column positions.
         foreach (var row in RowsManager.instance.rows)
-        foreach (var rowObject in row.rowObjects)
+        foreach (var rowObject in row.rowObjects.ToArray())
             if (rowObject.objectType == RowObject.ObjectType.BRICK)
                 if (rowObject.transform.position.x == transform.position.x)
                     rowObject.brickComponent.TakeDamage();

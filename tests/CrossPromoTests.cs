@@ -12,11 +12,13 @@ public class CrossPromoTests : GameTest, IDisposable
 {
     // Per app: picture, bundle id, frequency, index.
     const string Puzzle = "app1.png com.example.puzzle 2 2", Racing = "app2.png com.example.racing 1 1";
-    readonly string folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "promo")).FullName;
+    readonly string folder;
     readonly TcpListener server;
 
     public CrossPromoTests()
     {
+        // In the body: the test's own data folder is set by the base constructor.
+        folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "promo")).FullName;
         server = PromoServer.Start(0, folder);
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
         foreach (string png in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "promo")))
