@@ -97,20 +97,6 @@ namespace UnityEngine
             Set(key, value.Replace("\n", " "));
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            File.Delete(loadedFrom);
-        }
-
-        public static void Save()
-        {
-        }
     }
 
     public static class Debug
@@ -118,11 +104,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine("log: " + message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("warning: " + message);
         }
 
         public static void LogError(object message)
@@ -270,17 +251,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class BoxCollider : Component

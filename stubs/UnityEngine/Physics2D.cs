@@ -48,10 +48,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public Transform transform { get { return collider.transform; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit2D
@@ -59,8 +56,6 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public Vector2 normal;
-        public float distance;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics2D
@@ -136,8 +131,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Deliver(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
-                    Deliver(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                    Deliver(a, "OnCollisionEnter2D", new Collision2D { collider = b });
+                    Deliver(b, "OnCollisionEnter2D", new Collision2D { collider = a });
                 }
             }
         }
@@ -226,7 +221,7 @@ namespace UnityEngine
                 }
                 if (miss || tMin >= bestT) continue;
                 bestT = tMin;
-                best = new RaycastHit2D { collider = c, point = origin + d * tMin, normal = normal, distance = tMin };
+                best = new RaycastHit2D { collider = c, point = origin + d * tMin, normal = normal };
             }
             return best;
         }

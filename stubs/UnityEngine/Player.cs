@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         private static bool held, down, up;
 
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
@@ -329,11 +328,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == owner && (methodName == null || i.methodName == methodName));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invokes.Exists(i => i.owner == owner && i.methodName == methodName);
-        }
-
         internal static void Destroy(Object obj)
         {
             if ((object)obj == null || obj.destroyed || obj.destroyPending) return;
@@ -428,10 +422,11 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
             {
                 bool engine = t.Assembly == typeof(Player).Assembly;
+                // Unity copies the public fields of the game's classes (its serialized ones).
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (!CopyValue(f.GetValue(from), f.FieldType, map, out object value)) continue;
                     f.SetValue(to, value);
                 }

@@ -15,11 +15,8 @@ namespace UnityEngine
     {
         private readonly Task<byte[]> download;
 
-        public string url { get; private set; }
-
         public WWW(string url)
         {
-            this.url = url;
             download = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)
                 ? File.ReadAllBytesAsync(new Uri(url).LocalPath)
                 : Client().GetByteArrayAsync(url);
@@ -49,8 +46,6 @@ namespace UnityEngine
         {
             get { return isDone && error == null ? download.Result : new byte[0]; }
         }
-
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
         // Width and height come from the PNG header; other data gives Unity's small 8x8 image.
         public void LoadImageIntoTexture(Texture2D texture)
