@@ -143,9 +143,9 @@ namespace UnityEngine
             float dx = a.extents.x + b.extents.x - Math.Abs(a.center.x - b.center.x);
             float dy = a.extents.y + b.extents.y - Math.Abs(a.center.y - b.center.y);
             bool trigger = mine.isTrigger || other.isTrigger;
-            if (dx < -1e-4f || dy < -1e-4f) return;
-            if (!trigger && (dx <= 0 || dy <= 0) && !touching.Contains(Key(mine, other))) return;
             var key = Key(mine, other);
+            if (dx < -1e-4f || dy < -1e-4f) return;
+            if (!trigger && (dx <= 0 || dy <= 0) && !touching.Contains(key)) return;
             if (!trigger)
             {
                 Rigidbody2D otherBody = other.attachedRigidbody;
