@@ -133,7 +133,6 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame || w is WaitForFixedUpdate) return false;
             if (c.yieldFrame >= Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time + 1e-5f >= c.resumeTime;
-            if (w is Coroutine inner) return inner.done;
             if (w is CustomYieldInstruction custom) return !custom.keepWaiting;
             return true;
         }
@@ -246,14 +245,13 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
-            var c = new Coroutine { owner = owner, methodName = name };
+            var c = new Coroutine { owner = owner, methodName = name, routine = routine };
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 c.done = true;
                 return c;
             }
-            c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
@@ -271,45 +269,27 @@ namespace UnityEngine
 
         private static void Step(Coroutine c)
         {
-            while (true)
+            bool more;
+            try
             {
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    LogException(e);
-                    c.done = true;
-                    coroutines.Remove(c);
-                    return;
-                }
-                if (c.done) return;
-                if (!more)
-                {
-                    c.stack.Pop();
-                    if (c.stack.Count == 0)
-                    {
-                        c.done = true;
-                        coroutines.Remove(c);
-                        return;
-                    }
-                    continue;
-                }
-                object w = top.Current;
-                if (w is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.waitingFor = w;
-                c.yieldFrame = Time.frameCount;
-                c.yieldTick = tick;
-                if (w is WaitForSeconds s) c.resumeTime = Time.time + s.seconds;
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+                more = false;
+            }
+            if (!more)
+            {
+                c.done = true;
+                coroutines.Remove(c);
                 return;
             }
+            object w = c.routine.Current;
+            c.waitingFor = w;
+            c.yieldFrame = Time.frameCount;
+            c.yieldTick = tick;
+            if (w is WaitForSeconds s) c.resumeTime = Time.time + s.seconds;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, string name)
