@@ -89,13 +89,13 @@ public class AvailableBallsText : MonoBehaviour {
 
 	public void Hide () {
 		StopCoroutine ("HideEffect");
-        StartCoroutine (HideEffect ());
+        StartCoroutine ("HideEffect");
 		Show ();
     }
 
 	public void Show () {
 		StopCoroutine ("ShowEffect");
-        StartCoroutine (ShowEffect ());
+        StartCoroutine ("ShowEffect");
     }
 
     IEnumerator HideEffect () {
@@ -116,6 +116,7 @@ public class AvailableBallsText : MonoBehaviour {
             yield return new WaitForEndOfFrame ();
         }
         isHidden = false;
+        StopCoroutine ("HideEffect");
 
         while ((Vector2)transform.localScale != originalScale) {
             transform.localScale = Vector2.MoveTowards (transform.localScale, originalScale, Time.deltaTime * animationVelocity);

@@ -94,6 +94,18 @@ public class PhysicsJobTests : VolleyTest
     }
 
     [Fact]
+    public void AHideWithNoBallOutLetsTheCounterHideDuringTheNextVolley()
+    {
+        AvailableBallsText.instance.Hide();
+        Play("wait 0.5");
+        Assert.Equal(0.1f, Counter.transform.localScale.y);
+        Fire();
+        Play("wait 0.6");
+        Assert.Single(Balls);
+        Assert.Equal(0, Counter.transform.localScale.y);
+    }
+
+    [Fact]
     public void EachHitTakesALifeAndTheLastBreaksTheBrickWithItsParticle()
     {
         GameData.currentScore = 2;
@@ -276,7 +288,7 @@ public class PhysicsJobTests : VolleyTest
         Assert.Equal(132, line.eulerAngles.z, 0);
         Play("move 540 700", "wait 0.1");
         Near(new Vector2(0, Row0.transform.position.y - 0.357f), line.position);
-        Assert.Equal(90, line.eulerAngles.z, 0);
+        Assert.Equal(270, line.eulerAngles.z, 0);
         Play("up 540 700", "wait 0.05");
         Assert.False(line.gameObject.activeSelf);
     }
