@@ -47,8 +47,8 @@ public class Pointer : MonoBehaviour
             Vector2 newDirection = Vector2.Reflect(hit.point - pointerPosition, hit.normal);
             Vector2 finalPosition = hit.point + newDirection * 5;
 
-            // Vector2.Angle is unsigned, from 0 to 180 degrees.
-            float angle = Vector2.Angle(Vector2.right, newDirection);
+            // Signed, from -180 to 180 degrees, so a line bounced downward points down.
+            float angle = Vector2.SignedAngle(Vector2.right, newDirection);
      
             ExtendedLine.transform.localRotation = Quaternion.Euler(0, 0, angle);
 
@@ -79,7 +79,7 @@ public class Pointer : MonoBehaviour
         else
         {
             isReflection = false;
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
     }
 

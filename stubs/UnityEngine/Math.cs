@@ -43,12 +43,13 @@ namespace UnityEngine
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
         public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-        // Unsigned, 0 to 180 degrees; 0 for a zero vector.
-        public static float Angle(Vector2 from, Vector2 to)
+        // -180 to 180 degrees, positive counterclockwise; 0 for a zero vector.
+        public static float SignedAngle(Vector2 from, Vector2 to)
         {
             float denominator = from.magnitude * to.magnitude;
             if (denominator < 1e-15f) return 0f;
-            return (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * 180.0 / Math.PI);
+            float angle = (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * 180.0 / Math.PI);
+            return from.x * to.y - from.y * to.x < 0f ? -angle : angle;
         }
         public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal) => -2f * Dot(inNormal, inDirection) * inNormal + inDirection;
 
