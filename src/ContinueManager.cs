@@ -115,6 +115,8 @@ public class ContinueManager : MonoBehaviour {
 
     public void UnSuccessfull_video()
     {
+        // The video is over, so the close that Continue blocked goes through.
+        isContinuePressed = false;
         Cancel_Click();
     }
 

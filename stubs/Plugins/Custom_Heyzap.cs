@@ -1,6 +1,6 @@
 // Stand-in for the game's bridge to the Heyzap ad network (Custom_Heyzap, wrapping the Heyzap SDK):
 // no ad is shown. The banner is reported loaded at once, and a fetched rewarded video counts as
-// watched to the end when it is shown.
+// watched to the end when it is shown; with none ready, the showing is reported failed.
 using UnityEngine;
 
 public class Custom_Heyzap : MonoBehaviour
@@ -20,9 +20,10 @@ public class Custom_Heyzap : MonoBehaviour
     }
 
     /// <summary>
-    /// Whether a fetched rewarded video is ready to be shown; showing it uses it up.
+    /// Whether a fetched rewarded video is ready to be shown; showing it uses it up. A test may
+    /// clear it, as a video that expired before it was shown.
     /// </summary>
-    private bool isRewardedVideoReady;
+    public bool isRewardedVideoReady;
 
     /// <summary>
     /// The banner "loads" at once, so the game makes room for it now.
@@ -44,6 +45,11 @@ public class Custom_Heyzap : MonoBehaviour
 
     public void ShowHeyZapRewarededVideoAd_Continue()
     {
+        if (!isRewardedVideoReady)
+        {
+            ContinueManager._instance.UnSuccessfull_video();
+            return;
+        }
         isRewardedVideoReady = false;
         ContinueManager._instance.Sucessfull_video();
     }
