@@ -89,6 +89,9 @@ public class CustomCrossPromo : MonoBehaviour {
 
 	bool checkPackageAppIsPresent(string package)
 	{
+#if UNITY_IPHONE
+		return iOSBridge.CheckBundle(package);
+#else
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager");
@@ -104,6 +107,7 @@ public class CustomCrossPromo : MonoBehaviour {
 				return true;
 		}
 		return false;
+#endif
 	}
 
 	public void initCrossPromo()
@@ -171,6 +175,7 @@ public class CustomCrossPromo : MonoBehaviour {
 					currentFrequency++;
 					if(currentFrequency > int.Parse(frequencys[SelectedIndex]))
 					{
+						currentFrequency=1;
 						PlayerPrefs.SetInt("currentFrequency",1);
 						PlayerPrefs.SetInt("LastIndex",MyList[0]);
 					}
@@ -184,6 +189,7 @@ public class CustomCrossPromo : MonoBehaviour {
 						currentFrequency++;
 						if(currentFrequency > int.Parse(frequencys[SelectedIndex]))
 						{
+							currentFrequency=1;
 							PlayerPrefs.SetInt("currentFrequency",1);
 							PlayerPrefs.SetInt("LastIndex",MyList[i]);
 						}

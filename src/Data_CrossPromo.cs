@@ -51,7 +51,11 @@ public class Data_CrossPromo : MonoBehaviour {
 
 	IEnumerator LoadSetting() {
 		
+#if UNITY_IPHONE
+		www = new WWW(SettingPath_iOS);
+#else
 		www = new WWW(SettingPath_Android);
+#endif
 		yield return www;
 		
 		path = Path.Combine(Application.persistentDataPath, "SettingsCrossPromo.txt");
@@ -82,6 +86,7 @@ public class Data_CrossPromo : MonoBehaviour {
 				CustomCrossPromo.instance.initCrossPromo ();
 			}
 		}
+		reader.Close();
 		yield return 0;
 		
 		

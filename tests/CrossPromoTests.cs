@@ -114,8 +114,8 @@ public class CrossPromoTests : GameTest, IDisposable
     [Fact]
     public void AppsTakeTurnsFromTheHighestIndexEachShownItsFrequency()
     {
-        Settings(1, "app1.png com.example.a 1 1", "app1.png com.example.b 2 3", "app2.png com.example.c 1 2");
-        Assert.Equal("b b c a b", string.Join(" ", Enumerable.Range(0, 5).Select(_ => Shown())));
+        Settings(1, "app1.png com.example.a 1 1", "app1.png com.example.b 2 3", "app2.png com.example.c 2 2");
+        Assert.Equal("b b c c a b", string.Join(" ", Enumerable.Range(0, 6).Select(_ => Shown())));
     }
 
     [Fact]
