@@ -68,8 +68,12 @@ public class AudioManager : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 
 		// Captured once at startup as the level that unmuting and the music setting restore.
-		// Muting sets the source to 0, so reading it later would lose the original level.
-		BackGroundVolume = Background_AudioSource.volume;
+		// Muting sets the source to 0, so reading it later would lose the original level. A
+		// manager made by the accessor has no source yet.
+		if(Background_AudioSource != null)
+		{
+			BackGroundVolume = Background_AudioSource.volume;
+		}
 	}
 
 	public void MuteAllClip()
