@@ -82,8 +82,9 @@ public class RowsManager : MonoBehaviour {
             }
         }
 
-        // Only the newest row is awaited, assuming all rows share the same move duration.
-        while (rows[rows.Count-1].isScrollingDown)
+        // Only the newest row is awaited, assuming all rows share the same move duration; the
+        // list is empty once ClearAllRows has run.
+        while (rows.Count > 0 && rows[rows.Count-1].isScrollingDown)
         {
             yield return new WaitForEndOfFrame();
         }

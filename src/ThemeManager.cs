@@ -165,16 +165,18 @@ public class ThemeManager : MonoBehaviour
     {
         isIdle = false;
         isSad = true;
+        isBlink = false;
+        isFrenzy = false;
 
-        // Clears isIdle so the idle loop won't paint over the sad frame; isSad is never cleared in
-        // this class.
+        // Clears isIdle, and the blink and frenzy whose ends set it again, so the idle loop won't
+        // paint over the sad frame; isSad is never cleared in this class.
         catSpriteRenderer.sprite = activeSprite[4];
     }
 
     public void PlayBlink()
     {
-        // A sad cat stays sad; blinking would replace its sprite.
-        if (isSad)
+        // A sad or frenzied cat keeps its frame; blinking would replace its sprite.
+        if (isSad || isFrenzy)
             return;
 
         blinkTimer = 0f;
@@ -190,6 +192,7 @@ public class ThemeManager : MonoBehaviour
         frenzyTimer = 0f;
 
         isIdle = false;
+        isBlink = false;
         isFrenzy = true;
 
         catSpriteRenderer.sprite = activeSprite[3];

@@ -108,6 +108,11 @@ public class StartTests : GameTest
         GameData.isMusic = true;
         audio.MusicChange();
         Assert.Equal(0.5f, audio.Background_AudioSource.volume);
+
+        // With none in the scene, the accessor makes a bare one.
+        UnityEngine.Object.Destroy(audio.gameObject);
+        Player.Frame();
+        Assert.NotSame(audio, AudioManager._instance);
     }
 
     static string CatFrame()
@@ -129,7 +134,6 @@ public class StartTests : GameTest
         Play("wait 0.4");
         Assert.Equal("canada_cat2_idle0", CatFrame());
 
-        // A blink ending turns idle back on, so the frenzy starts after the first blink is over.
         Restart();
         Play("wait 0.85");
         ThemeManager._instance.PlayFrenzy();
@@ -245,6 +249,18 @@ public class StartTests : GameTest
 
         GameManager.instance.GameOver(false, false);
         Assert.False(NGUI_Manager._instance.continueSetup.Window.activeSelf);
+        Assert.True(NGUI_Manager._instance.mainMenu.Window.activeSelf);
+    }
+
+    [Fact]
+    public void AVideoThatFailsAfterContinueEndsTheRound()
+    {
+        StartRoundWithRows(1);
+        GameManager.instance.GameOver(false, false);
+        Custom_Heyzap.instance.isRewardedVideoReady = false;
+        Play("click ContinueBtn");
+        Assert.False(NGUI_Manager._instance.continueSetup.Window.activeSelf);
+        Assert.Equal(GameManager.GameState.gameover, GameManager.instance.gameState);
         Assert.True(NGUI_Manager._instance.mainMenu.Window.activeSelf);
     }
 
