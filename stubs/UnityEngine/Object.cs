@@ -341,8 +341,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return localRot; }
-            // A zero quaternion acts as the identity.
-            set { localRot = value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0 ? Quaternion.identity : value; }
+            set { localRot = value; }
         }
 
         public Transform parent
